@@ -1,5 +1,6 @@
 using System;
 using System.Resources;
+using Agilent.MassSpectrometry.CoreDefinitions;
 
 namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
   /// <summary>

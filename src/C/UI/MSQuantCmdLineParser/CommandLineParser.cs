@@ -6,6 +6,7 @@ using System.Resources;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Text;
+using Agilent.MassSpectrometry.DataAnalysis.Quantitative.Properties;
 
 namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.CommandLineParse
 {

@@ -178,6 +178,33 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to short form: .
+        /// </summary>
+        internal static string CmdLine_ShortForm {
+            get {
+                return ResourceManager.GetString("CmdLine_ShortForm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unknown command line parameter: {0}.
+        /// </summary>
+        internal static string CmdLineErr_UnknownCmdLineParameter {
+            get {
+                return ResourceManager.GetString("CmdLineErr_UnknownCmdLineParameter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unknown command line switch: {0}.
+        /// </summary>
+        internal static string CmdLineErr_UnknownSwitch {
+            get {
+                return ResourceManager.GetString("CmdLineErr_UnknownSwitch", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to ISTD.
         /// </summary>
         internal static string CompoundType_ISTD {
