@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
   /// <summary>
@@ -123,7 +124,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
         }
       }
 
-      MatrixAlgorithms.GaussJordan(covar, beta);
+      MatrixAlgorithms.GaussJordan(covar.Take(mfit).ToArray(), beta.Take(mfit).ToArray());
 
       for (int j = 0; j < mfit; j++) {
         a[lista[j]] = beta[j][0];

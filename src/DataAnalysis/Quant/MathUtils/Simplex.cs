@@ -90,7 +90,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			    for (int k=1; k <= n1; k++) 
                 {
 				    q1 = 0.0;
-				    for (int i=1; i <= m; i++) q1 += a[i+1][k];
+				    for (int i=m1+1; i <= m; i++) q1 += a[i+1][k];
 				    a[m+2][k] = -q1;
 			    }
 			    for(;;) 

@@ -66,6 +66,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 				{
 					int created = info.NumCreated;
 					int extant = info.NumInstance + info.NumFinalized + info.NumDisposed;
+					Trace.WriteLine(pair.Key.FullName + ": created " + created + ", extant " + extant);
 				}
 			}
 		}
