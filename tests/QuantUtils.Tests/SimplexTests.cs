@@ -37,7 +37,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
             for (int i = 1; i <= 4; i++)
                 if (iposv[i] <= 4)
                     x[iposv[i]] = a[i + 1][1];
-            Assert.Equal(new double[] { 0, 0, 3.325, 4.725, 0.95 }, x, new Comparison(1e-9));
+            double[] expected = { 0, 0, 3.325, 4.725, 0.95 };
+            for (int j = 1; j <= 4; j++)
+                Assert.Equal(expected[j], x[j], 9);
         }
 
         [Fact]
@@ -59,26 +61,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
             int[] izrov, iposv;
             double[][] a = Tableau(1, new double[] { 0, 1 }, new double[] { 1, -1 });
             Assert.Throws<ApplicationException>(() => new Simplex().RunSimplexMethod(a, 1, 1, 1, 1, 0, out izrov, out iposv));
-        }
-
-        private class Comparison : System.Collections.Generic.IEqualityComparer<double>
-        {
-            private double m_tolerance;
-
-            public Comparison(double tolerance)
-            {
-                m_tolerance = tolerance;
-            }
-
-            public bool Equals(double x, double y)
-            {
-                return Math.Abs(x - y) <= m_tolerance;
-            }
-
-            public int GetHashCode(double obj)
-            {
-                return 0;
-            }
         }
     }
 }
