@@ -43,6 +43,24 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
         }
 
         [Fact]
+        public void PhaseOneHandsPhaseTwoAFeasibleTableau()
+        {
+            int[] izrov, iposv;
+            // maximise -x1 with 3x1 <= 5, x1 <= 10, 3x1 >= 5 and 3x1 >= 0: the optimum is at x1 = 5/3
+            double[][] a = Tableau(1, new double[] { 0, -1 }, new double[] { 5, -3 }, new double[] { 10, -1 },
+                new double[] { 5, -3 }, new double[] { 0, -3 });
+            Assert.Equal(0, new Simplex().RunSimplexMethod(a, 1, 4, 2, 2, 0, out izrov, out iposv));
+            Assert.Equal(-5.0 / 3, a[1][1], 9);
+
+            // maximise x1 + x2 with -x1 + x2 <= 2, x1 <= 10, x2 <= 10, 2x1 - 2x2 >= 0, 2x1 + 3x2 >= 0
+            // and -2x1 + x2 = 0: only x1 = x2 = 0 is feasible
+            a = Tableau(2, new double[] { 0, 1, 1 }, new double[] { 2, 1, -1 }, new double[] { 10, -1, 0 },
+                new double[] { 10, 0, -1 }, new double[] { 0, -2, 2 }, new double[] { 0, -2, -3 }, new double[] { 0, 2, -1 });
+            Assert.Equal(0, new Simplex().RunSimplexMethod(a, 2, 6, 3, 2, 1, out izrov, out iposv));
+            Assert.Equal(0.0, a[1][1], 9);
+        }
+
+        [Fact]
         public void InfeasibleAndUnboundedProblemsAreReported()
         {
             int[] izrov, iposv;

@@ -109,7 +109,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 						    if (iposv[ip] == (ip+n)) 
                             {	// Found an arteficial variable for the current basis
 							    FindMaxElement(a, ip, l1, nl1, true, ref kp, out q1);
-							    if (q1 > EPS)
+							    if (Math.Abs(q1) > EPS)
 							    {
 								    pivotFound = true;
 								    break;
@@ -124,7 +124,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
                             {
 							    if (l3[i-m1] == 1) 
                                 {
-								    for (int j = 1; j < n1; j++) 
+								    for (int j = 1; j <= n1; j++) 
 									    a[i+1][j] = - a[i+1][j];
 							    }
 						    }
@@ -154,7 +154,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
                         {
 						    l3[kh1] = 0;
 						    a[m+2][kh] = a[m+2][kh]  +1.0;
-						    for(int i = 1; i < m+2; i++) 
+						    for(int i = 1; i <= m+2; i++) 
 							    a[i][kh] = -a[i][kh];
 					    }
 				    }
@@ -276,8 +276,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 							double qq1 = 0.0;
 							for(j = 1; j <= n; j++) 
                             {
-								qq1 = y[ip + 1][j + 1] / y[ip + 1][kp1];
-								qq2 = y[ii][j + 1] / y[ii][kp1];
+								qq1 = -y[ip + 1][j + 1] / y[ip + 1][kp1];
+								qq2 = -y[ii][j + 1] / y[ii][kp1];
 								if (qq2 != qq1) break;
 							}
 							if (qq2 < qq1) ip = i;
