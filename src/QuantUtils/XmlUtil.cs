@@ -4,6 +4,7 @@ using System.Xml;
 using System.Globalization;
 using System.IO;
 using System.Data;
+using System.Security;
 using Agilent.MassSpectrometry.DataAnalysis.Quantitative.Properties;
 
 namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
@@ -156,7 +157,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
             dataRow[column.ColumnName] = bool.Parse(elementValue);
           }
           else if (typeof(DateTime) == column.DataType) {
-            dataRow[column.ColumnName] = DateTime.Parse(elementValue);
+            dataRow[column.ColumnName] = DateTime.Parse(elementValue, CultureInfo.InvariantCulture);
           }
         }
         catch (Exception) {
@@ -187,12 +188,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
     /// Write an Xml element
     /// </summary>
     public static void WriteElement(StreamWriter sw, string indent, string elementName, object value, string format) {
+      if (value is string) {
+        value = SecurityElement.Escape((string)value);
+      }
       if (format == null) {
-        sw.WriteLine("{0}<{1}>{2}</{1}>", indent, elementName, value);
+        sw.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}<{1}>{2}</{1}>", indent, elementName, value));
       }
       else {
         string fmt = string.Format("{{0}}<{{1}}>{{2:{0}}}</{{1}}>", format);
-        sw.WriteLine(fmt, indent, elementName, value);
+        sw.WriteLine(string.Format(CultureInfo.InvariantCulture, fmt, indent, elementName, value));
       }
     }
   }

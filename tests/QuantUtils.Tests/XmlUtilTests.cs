@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using Xunit;
@@ -72,14 +73,23 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
         }
 
         [Fact]
-        public void WriteElementAndComment()
+        public void WriteElementAndCommentInTheInvariantCulture()
         {
             MemoryStream stream = new MemoryStream();
             StreamWriter writer = new StreamWriter(stream);
-            XmlUtil.WriteComment(writer, "  ", "peaks");
-            XmlUtil.WriteElement(writer, "  ", "RT", 4.256, "F2");
-            XmlUtil.WriteElement(writer, "  ", "Name", "Atrazine", null);
-            XmlUtil.WriteElement(writer, "", "Count", 12);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                XmlUtil.WriteComment(writer, "  ", "peaks");
+                XmlUtil.WriteElement(writer, "  ", "RT", 4.256, "F2");
+                XmlUtil.WriteElement(writer, "  ", "Name", "Atrazine", null);
+                XmlUtil.WriteElement(writer, "", "Count", 12);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             writer.Flush();
 
             string[] lines = new StreamReader(new MemoryStream(stream.ToArray())).ReadToEnd().Split(
