@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -56,6 +57,24 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
 
             Write("Contents.xml", "<Contents><InstrumentName></InstrumentName></Contents>");
             Assert.Null(ArcherUtil.ReadInstrumentName(m_sample));
+        }
+
+        [Fact]
+        public void InstrumentTypeIsReadFromAReadOnlyDevicesFile()
+        {
+            Write("Devices.xml", "<Devices><Device><Name>QTOF</Name></Device></Devices>");
+            string path = Path.Combine(m_sample, "AcqData", "Devices.xml");
+            File.SetAttributes(path, FileAttributes.ReadOnly);
+            // root writes a read-only file all the same; the immutable flag stops it too
+            Process.Start("chattr", new string[] { "+i", path }).WaitForExit();
+            try
+            {
+                Assert.Equal(ArcherUtil.QTOF_TOOL_TYPE, ArcherUtil.ReadInstrumentType(m_sample));
+            }
+            finally
+            {
+                Process.Start("chattr", new string[] { "-i", path }).WaitForExit();
+            }
         }
 
         [Theory]

@@ -27,7 +27,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
       try
       {
         string deviceFilePath = Path.Combine( sampleDataPath, "AcqData/Devices.xml" );
-        StreamReader reader = new StreamReader( new FileStream( deviceFilePath, FileMode.Open ) );
+        StreamReader reader = new StreamReader( new FileStream( deviceFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite ) );
         string completeString = reader.ReadToEnd();
         reader.Close();
         string temp = completeString.Substring( completeString.IndexOf( "<Name>" ) + "<Name>".Length );
