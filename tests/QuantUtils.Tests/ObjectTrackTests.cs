@@ -38,7 +38,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
                 Trace.Listeners.Remove(listener);
             }
 
-            Assert.Contains(typeof(Leaky).FullName + ": created 2, extant 2", output.ToString());
+            Assert.Contains(typeof(Leaky).FullName + ": created 2, extant 1", output.ToString());
             Assert.DoesNotContain(typeof(Released).FullName, output.ToString());
         }
     }

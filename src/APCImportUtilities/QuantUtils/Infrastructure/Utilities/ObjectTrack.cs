@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 
 namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 {
@@ -23,6 +24,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 
 		// Called on object creation
         [Conditional("DEBUG")]
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void Created (object obj)
 		{
 			CheckInstance();
@@ -39,6 +41,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 		}
 		// Called by Dispose method on exit
         [Conditional("DEBUG")]
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void Disposed (object obj)
 		{
 			CheckInstance();
@@ -47,6 +50,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 		}
 		// Called by Finalize method on exit
         [Conditional("DEBUG")]
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void Finalized (object obj)
 		{
 			CheckInstance();
@@ -55,6 +59,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 		}
 		// Called at the end of the program
         [Conditional("DEBUG")]
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void Dump()
 		{
 			if(m_instance == null) return;
@@ -65,7 +70,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 				if( !info.OK )
 				{
 					int created = info.NumCreated;
-					int extant = info.NumInstance + info.NumFinalized + info.NumDisposed;
+					int extant = info.NumInstance;
 					Trace.WriteLine(pair.Key.FullName + ": created " + created + ", extant " + extant);
 				}
 			}
