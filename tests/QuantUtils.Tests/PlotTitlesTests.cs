@@ -98,7 +98,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
         public void SignalAndEwcTitles()
         {
             Assert.Equal("DAD1 - A:Sig=254 sample1.d", m_titles.GetSignalTitle("DAD1", "A", "Sig=254", Data));
-            Assert.Equal("DAD1 - A:Sig=255,10 sample1.d",
+            Assert.Equal("DAD1 - A:Sig=255,10 Ref=410,100 sample1.d",
                 m_titles.GetEWCTitle("DAD1", "A", new DoubleRange(250, 260), new DoubleRange(360, 460), Data));
         }
     }

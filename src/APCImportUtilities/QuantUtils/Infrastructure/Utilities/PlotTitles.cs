@@ -357,6 +357,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             sb.Append(signalRange.Center);
             sb.Append(",");
             sb.Append(signalRange.Width);
+            sb.Append(" Ref=");
+            sb.Append(referenceRange.Center);
+            sb.Append(",");
+            sb.Append(referenceRange.Width);
             sb.Append(" ");
             sb.Append(System.IO.Path.GetFileName(dataDirectory));
             return sb.ToString();
