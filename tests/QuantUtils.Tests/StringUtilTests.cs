@@ -33,7 +33,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
             Assert.Equal("plain", StringUtil.AddSQLStringEscapes("plain"));
 
             Assert.Null(StringUtil.MakeTimestampedFileName(null));
-            Assert.Matches(new Regex(@"^/data\\\d{4}-\d\d-\d\d\.\d\d\.\d\d\.\d\d\.run\.xml$"),
+            Assert.Matches(new Regex(@"^/data/\d{4}-\d\d-\d\d\.\d\d\.\d\d\.\d\d\.run\.xml$"),
                 StringUtil.MakeTimestampedFileName("/data/run.xml"));
         }
     }

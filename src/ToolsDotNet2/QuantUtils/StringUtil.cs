@@ -124,12 +124,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
       }
       string timestamp = "yyyy-MM-dd.HH.mm.ss.";
       StringBuilder builder = new StringBuilder(filePath.Length + timestamp.Length + 4);
-      builder.Append(Path.GetDirectoryName(filePath));
-      builder.Append("\\");
       builder.Append(DateTime.Now.ToString(timestamp));
       builder.Append(Path.GetFileNameWithoutExtension(filePath));
       builder.Append(Path.GetExtension(filePath));
-      return builder.ToString();
+      return Path.Combine(Path.GetDirectoryName(filePath), builder.ToString());
     }
 
     /// <summary>
