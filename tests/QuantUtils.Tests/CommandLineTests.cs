@@ -17,7 +17,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
             public bool Verbose;
 
             [CommandLineSwitch("count", "Number of scans", ParameterName = "n",
-                ParameterType = CommandLineParameterType.HasParameter | CommandLineParameterType.Boolean)]
+                ParameterType = CommandLineParameterType.HasParameter)]
             public int Count;
 
             [CommandLineSwitch("rate", "Rate")]
@@ -28,7 +28,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
 
             [CommandLineSwitch("mode", "Scan mode", ParameterName = "mode",
                 ParameterType = CommandLineParameterType.HasParameter | CommandLineParameterType.ParameterIsOptional |
-                                CommandLineParameterType.Optional | CommandLineParameterType.Boolean)]
+                                CommandLineParameterType.Optional)]
             [CommandLineSwitchAlias("m")]
             [CommandLineSwitchAlias("md")]
             public ScanType Mode { get; set; }

@@ -220,7 +220,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.CommandLineParse
         SwitchDescription description = new SwitchDescription();
 
         StringBuilder sbSwitch = new StringBuilder( sw.Attribute.Key );
-        if ( ( CommandLineParameterType.Boolean & sw.Attribute.ParameterType ) != 0 )
+        if ( ( CommandLineParameterType.HasParameter & sw.Attribute.ParameterType ) != 0 )
         {
           sbSwitch.Append( "=" );
           if ( ( CommandLineParameterType.Optional & sw.Attribute.ParameterType ) != 0 )
