@@ -65,11 +65,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
       {
         if ( update )
           s_user._Save();
-        s_user.Dispose();
-        s_local.Dispose();
       }
       finally
       {
+        s_user.Dispose();
+        s_local.Dispose();
         s_user = null;
         s_local = null;
       }
@@ -207,6 +207,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
       ConfigurationSectionGroup group = GetGroup( groupName );
       if ( ( groupName == null ) )
         throw new ArgumentException();
+      if ( group == null )
+        return;
 
       AppSettingsSection section = group.Sections.Get( sectionName ) as AppSettingsSection;
       if ( section == null )
@@ -266,11 +268,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     private ConfigurationSectionGroup GetGroup( string name )
     {
       ConfigurationSectionGroup group = m_config.GetSectionGroup( name );
-      if ( group == null )
-      {
-        group = new ConfigurationSectionGroup();
-        m_config.SectionGroups.Add( name, group );
-      }
 
       return group;
     }
