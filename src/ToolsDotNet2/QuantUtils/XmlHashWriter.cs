@@ -30,7 +30,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     public XmlHashWriter(Stream stream, Encoding encoding, string attributeName)
       : base(stream, encoding)
     {
-      this.m_encoding = encoding;
+      this.m_encoding = ( encoding != null ) ? encoding : DefaultEncoding;
       this.m_hasher = Activator.CreateInstance(HasherType) as HashAlgorithm;
       this.m_hashAttrName = attributeName;
     }
