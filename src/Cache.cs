@@ -75,15 +75,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     }
 
     internal virtual void Recycle() {
-      int leastFrequentlyUsex = int.MaxValue;
+      int leastAccessCount = int.MaxValue;
       TKey leastFrequentlyUsedKey = default(TKey);
 
       //find the least frequently accessed key
       int accessCount;
       foreach(KeyValuePair<TKey, CachedItem<TValue>> kvPair in cache) {
         accessCount = kvPair.Value.AccessCount;
-        if (accessCount < leastFrequentlyUsex) {
-          leastFrequentlyUsex = accessCount;
+        if (accessCount < leastAccessCount) {
+          leastAccessCount = accessCount;
           leastFrequentlyUsedKey = kvPair.Key;
         }
       }

@@ -122,9 +122,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
       if (filePath == null) {
         return null;
       }
-      string timestamp = "yyyy-MM-dd.HH.mm.ss.";
-      StringBuilder builder = new StringBuilder(filePath.Length + timestamp.Length + 4);
-      builder.Append(DateTime.Now.ToString(timestamp));
+      string timestampFormat = "yyyy-MM-dd.HH.mm.ss.";
+      StringBuilder builder = new StringBuilder(filePath.Length + timestampFormat.Length + 4);
+      builder.Append(DateTime.Now.ToString(timestampFormat));
       builder.Append(Path.GetFileNameWithoutExtension(filePath));
       builder.Append(Path.GetExtension(filePath));
       return Path.Combine(Path.GetDirectoryName(filePath), builder.ToString());

@@ -138,7 +138,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 
       // make the dummy copy
       stream.Position = 0;
-      string hashCodeStringName = null;
+      string computedHashStr = null;
       using (FileStream outFile = new FileStream(path,
         FileMode.Create, FileAccess.ReadWrite))
       {
@@ -173,8 +173,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
           outFile.Position = 0;
           byte[] hashBytes = hasher.ComputeHash(outFile);
           // create a hex digit from hash string now
-          hashCodeStringName = BitConverter.ToString(hashBytes);
-          hashCodeStringName = hashCodeStringName.Replace("-", "");
+          computedHashStr = BitConverter.ToString(hashBytes);
+          computedHashStr = computedHashStr.Replace("-", "");
         }
       }
 
@@ -188,7 +188,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
         // This doesn't really matter...
       }
 
-      return (hashCodeStringName == hashCodeStr);
+      return (computedHashStr == hashCodeStr);
     }
 
     /// <summary>

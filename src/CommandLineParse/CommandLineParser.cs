@@ -264,16 +264,16 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.CommandLineParse
         list.Add( description );
       }
 
-      int maxSwitchThick = 0;
+      int maxSwitchLength = 0;
       foreach ( SwitchDescription element in list )
-        if ( maxSwitchThick < element.Switch.Length )
-          maxSwitchThick = element.Switch.Length;
+        if ( maxSwitchLength < element.Switch.Length )
+          maxSwitchLength = element.Switch.Length;
 
       // blank between switch and description
       const int offset = 2;
-      maxSwitchThick += offset;
+      maxSwitchLength += offset;
 
-      string format = '/' + "{0,-" + maxSwitchThick + "}";
+      string format = '/' + "{0,-" + maxSwitchLength + "}";
 
       foreach ( SwitchDescription element in list )
       {
