@@ -205,7 +205,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     public void RemoveString( string groupName, string sectionName, string settingName )
     {
       ConfigurationSectionGroup group = GetGroup( groupName );
-      if ( ( groupName == null ) )
+      if ( groupName == null )
         throw new ArgumentException();
       if ( group == null )
         return;
@@ -267,9 +267,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     #region Private
     private ConfigurationSectionGroup GetGroup( string name )
     {
-      ConfigurationSectionGroup group = m_config.GetSectionGroup( name );
-
-      return group;
+      return m_config.GetSectionGroup( name );
     }
 
 

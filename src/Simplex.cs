@@ -159,9 +159,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 					    }
 				    }
                     // Perform the exchange step
-				    q1 = izrov[kp];
+				    int swap = izrov[kp];
 				    izrov[kp]=iposv[ip];
-				    iposv[ip]=(int)q1;
+				    iposv[ip]=swap;
 			    }
 		    }
 
