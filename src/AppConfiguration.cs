@@ -146,7 +146,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     #region SetString
     public void SetString( string groupName, string sectionName, string settingName, string value )
     {
-      if ( ts.TraceVerbose )
+      if ( TraceSwitches.TraceVerbose )
         Trace.WriteLine( "SetString - UserLevel:" + m_userLevel + ", Group:" + groupName + ", Section:" + sectionName + ", Setting:" + settingName + ", Value:" + value );
 
       ConfigurationSectionGroup group = GetGroup( groupName );
@@ -177,7 +177,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     }
     public void SetString( string sectionName, string settingName, string value )
     {
-      if ( ts.TraceVerbose )
+      if ( TraceSwitches.TraceVerbose )
         Trace.WriteLine( "SetString - UserLevel:" + m_userLevel + ", Section:" + sectionName + ", Setting:" + settingName + ", Value:" + value );
 
       AppSettingsSection section = m_config.Sections.Get( sectionName ) as AppSettingsSection;
@@ -358,7 +358,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 
     private void WriteTraceErrorMessage( string group, string section, string setting, Exception e )
     {
-      Trace.WriteLineIf( ts.TraceError, string.Format( CultureInfo.InvariantCulture, "Exception while GetValue - Group:{0}, Section:{1}, Setting:{2}\r\n{3}", group, section, setting, e.ToString() ), CatError );
+      Trace.WriteLineIf( TraceSwitches.TraceError, string.Format( CultureInfo.InvariantCulture, "Exception while GetValue - Group:{0}, Section:{1}, Setting:{2}\r\n{3}", group, section, setting, e.ToString() ), CatError );
     }
 
     private void Open()

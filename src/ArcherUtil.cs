@@ -37,7 +37,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
       }
       catch ( Exception ex )
       {
-        Trace.WriteLineIf( ts.TraceWarning, "Failed to read instrument type from sample data: " + ex.Message );
+        Trace.WriteLineIf( TraceSwitches.TraceWarning, "Failed to read instrument type from sample data: " + ex.Message );
       }
 
       return toolType;
@@ -59,7 +59,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
       }
       catch ( Exception ex )
       {
-        Trace.WriteLineIf( ts.TraceWarning, "Failed to read instrument name from sample data: " + ex.Message );
+        Trace.WriteLineIf( TraceSwitches.TraceWarning, "Failed to read instrument name from sample data: " + ex.Message );
       }
 
       return instName;
@@ -106,7 +106,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
       }
       catch ( Exception ex )
       {
-        Trace.WriteLineIf( ts.TraceError, "Failed to get chromatography type: " + ex.Message );
+        Trace.WriteLineIf( TraceSwitches.TraceError, "Failed to get chromatography type: " + ex.Message );
         chromatographyType = ChromatographyType.GC;
       }
 
@@ -158,7 +158,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
       }
       catch ( Exception ex )
       {
-        Trace.WriteLineIf( ts.TraceError, "Failed to read time segments: " + ex.Message );
+        Trace.WriteLineIf( TraceSwitches.TraceError, "Failed to read time segments: " + ex.Message );
       }
 
       return timeSegments;
@@ -232,7 +232,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
       }
       catch ( Exception ex )
       {
-        Trace.WriteLineIf( ts.TraceWarning, "Failed to read operator name from sample data: " + ex.Message );
+        Trace.WriteLineIf( TraceSwitches.TraceWarning, "Failed to read operator name from sample data: " + ex.Message );
       }
       return name;
     }

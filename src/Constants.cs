@@ -22,7 +22,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             catch (Exception)
             {
                 System.Diagnostics.Trace.WriteLineIf(
-                    ts.TraceWarning,
+                    TraceSwitches.TraceWarning,
                     "Unknown ScanType = " + str + ", defaulting to " + st.ToString(),
                     CatWarning);
             }
@@ -124,7 +124,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             catch (Exception)
             {
                 System.Diagnostics.Trace.WriteLineIf(
-                    ts.TraceWarning,
+                    TraceSwitches.TraceWarning,
                     "Unknown UncertaintyMode = " + str + ", defaulting to " + um.ToString(),
                     CatWarning);
             }
@@ -142,7 +142,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             catch (Exception)
             {
                 System.Diagnostics.Trace.WriteLineIf(
-                    ts.TraceWarning,
+                    TraceSwitches.TraceWarning,
                     "Unknown UncertaintyMode value = " + intValue + ", defaulting to " + um.ToString(),
                     CatWarning);
             }
@@ -164,7 +164,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             catch (Exception)
             {
                 System.Diagnostics.Trace.WriteLineIf(
-                    ts.TraceWarning,
+                    TraceSwitches.TraceWarning,
                     "Unknown RTRecognitionWindowUnits = " + str + ", defaulting to " + uoRTRW.ToString(),
                     CatWarning);
             }
@@ -187,7 +187,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             catch (Exception)
             {
                 System.Diagnostics.Trace.WriteLineIf(
-                    ts.TraceWarning,
+                    TraceSwitches.TraceWarning,
                     "Unknown RTRecognitionWindowUnits value = " + intValue + ", defaulting to " + uoW.ToString(),
                     CatWarning);
             }
@@ -204,7 +204,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             catch (Exception)
             {
                 System.Diagnostics.Trace.WriteLineIf(
-                    ts.TraceWarning,
+                    TraceSwitches.TraceWarning,
                     "Unknown PeakSelectionCriterion value = " + str + ", defaulting to " + psc.ToString(),
                     CatWarning);
             }
@@ -222,7 +222,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             catch (Exception)
             {
                 System.Diagnostics.Trace.WriteLineIf(
-                    ts.TraceWarning,
+                    TraceSwitches.TraceWarning,
                     "Unknown NoiseType value = " + str + ", defaulting to " + nt.ToString(),
                     CatWarning);
             }
@@ -240,7 +240,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             catch (Exception)
             {
                 System.Diagnostics.Trace.WriteLineIf(
-                    ts.TraceWarning,
+                    TraceSwitches.TraceWarning,
                     "Unknown SmoothingType value = " + str + ", defaulting to " + st.ToString(),
                     CatWarning);
             }
@@ -272,7 +272,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
             catch (Exception)
             {
                 System.Diagnostics.Trace.WriteLineIf(
-                    ts.TraceWarning,
+                    TraceSwitches.TraceWarning,
                     "Unknown IntegratorType value = " + intTypeName + ", defaulting to " + it.ToString(),
                     CatWarning);
             }

@@ -161,12 +161,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
           }
         }
         catch (Exception) {
-					Trace.WriteLineIf(ts.TraceWarning, "Failed to parse element " + elementName + "='" + elementValue + "' in " + parentNode.BaseURI);
+					Trace.WriteLineIf(TraceSwitches.TraceWarning, "Failed to parse element " + elementName + "='" + elementValue + "' in " + parentNode.BaseURI);
         }
       }
       else {
         dataRow[column.ColumnName] = DBNull.Value;
-        Trace.WriteLineIf(ts.TraceWarning, "Element " + elementName + " not found in " + parentNode.BaseURI);
+        Trace.WriteLineIf(TraceSwitches.TraceWarning, "Element " + elementName + " not found in " + parentNode.BaseURI);
       }
     }
 

@@ -4,8 +4,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative {
   /// <summary>
   /// Collection of trace switch statics.
   /// </summary>
-  internal class ts {
-		private ts() { }
+  internal class TraceSwitches {
+		private TraceSwitches() { }
 
 		private const string TraceSwitchName = "QuantUtils";
     private static TraceSwitch traceSwitch = new TraceSwitch(TraceSwitchName, "QuantUtils trace switch");
